@@ -1,5 +1,8 @@
 [global::System.Serializable]
 public partial class PlayerControls : global::UnityEngine.MonoBehaviour {
+    public float speed;
+    public global::UnityEngine.KeyCode moveLeft;
+    public global::UnityEngine.KeyCode moveRight;
     public PlayerControls( ) => speed = 10;
     public virtual void Update( ) {
         float leftSpeed;
