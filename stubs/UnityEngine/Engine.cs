@@ -3,6 +3,7 @@
 // Unity's scripting API; the host drives it.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 
@@ -51,17 +52,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Every object in creation order.</summary>
-		public static List<GameObject> objects
-		{
-			get
-			{
-				List<GameObject> found = new List<GameObject>();
-				foreach (Component component in components)
-					if (component is Transform)
-						found.Add(component.gameObject);
-				return found;
-			}
-		}
+		public static List<GameObject> objects => components.OfType<Transform>().Select(t => t.gameObject).ToList();
 
 		public static void Frame()
 		{
@@ -84,9 +75,9 @@ namespace UnityEngine
 					Send(script, "Update");
 
 			GL.BeginFrame();
-			foreach (Component component in components.ToArray())
-				if (component is Camera && component.gameObject.activeInHierarchy)
-					SendToObject(component.gameObject, "OnPostRender", null);
+			foreach (Camera camera in components.OfType<Camera>().ToList())
+				if (camera.gameObject.activeInHierarchy)
+					SendToObject(camera.gameObject, "OnPostRender", null);
 
 			Input.EndFrame();
 			if (Application.pendingLevel != null)
@@ -104,22 +95,12 @@ namespace UnityEngine
 					Send(script, "OnDrawGizmos");
 		}
 
-		static List<MonoBehaviour> Scripts()
-		{
-			List<MonoBehaviour> scripts = new List<MonoBehaviour>();
-			foreach (Component component in components)
-				if (component is MonoBehaviour script)
-					scripts.Add(script);
-			return scripts;
-		}
+		static List<MonoBehaviour> Scripts() => components.OfType<MonoBehaviour>().ToList();
 
 		/// <summary>Trigger enter for each pair of active circles that starts to overlap this frame.</summary>
 		static void Triggers()
 		{
-			List<CircleCollider2D> circles = new List<CircleCollider2D>();
-			foreach (Component component in components)
-				if (component is CircleCollider2D circle && circle.gameObject.activeInHierarchy)
-					circles.Add(circle);
+			List<CircleCollider2D> circles = components.OfType<CircleCollider2D>().Where(c => c.gameObject.activeInHierarchy).ToList();
 
 			HashSet<(CircleCollider2D, CircleCollider2D)> now = new HashSet<(CircleCollider2D, CircleCollider2D)>();
 			for (int i = 0; i < circles.Count; i++)

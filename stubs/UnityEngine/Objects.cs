@@ -2,6 +2,7 @@
 // (world position = parent's position + localPosition; no rotation or scale), and the
 // components the game's scripts use.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -38,22 +39,9 @@ namespace UnityEngine
 			return component;
 		}
 
-		public T GetComponent<T>() where T : Component
-		{
-			foreach (Component component in components)
-				if (component is T found)
-					return found;
-			return null;
-		}
+		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
-		public T[] GetComponents<T>() where T : Component
-		{
-			List<T> found = new List<T>();
-			foreach (Component component in components)
-				if (component is T t)
-					found.Add(t);
-			return found.ToArray();
-		}
+		public T[] GetComponents<T>() where T : Component => components.OfType<T>().ToArray();
 	}
 
 	public class Component
@@ -128,13 +116,7 @@ namespace UnityEngine
 		/// <summary>The scene's first camera on an active object.</summary>
 		public static Camera main
 		{
-			get
-			{
-				foreach (Component component in Engine.components)
-					if (component is Camera camera && camera.gameObject.activeInHierarchy)
-						return camera;
-				return null;
-			}
+			get { return Engine.components.OfType<Camera>().FirstOrDefault(camera => camera.gameObject.activeInHierarchy); }
 		}
 	}
 
