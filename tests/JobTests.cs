@@ -171,7 +171,11 @@ public class JobTests
 		Load("level");
 		Wait(1f);
 		Input.ReleaseButton("Cancel");
-		Wait(3f);
+		// The run leaves for 1.6 s, then the hearts fade out.
+		Wait(1.65f);
+		Assert.InRange(Alpha("Heart1"), 0.5f, 0.99f);
+		Wait(1.35f);
+		Assert.Equal(0f, Alpha("Heart1"));
 		Assert.Equal("level", Application.loadedLevelName);
 		Wait(0.5f);
 		Assert.Equal("MainMenu", Application.loadedLevelName);

@@ -96,14 +96,12 @@ public class Heart : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(state==State.BlinkOut || state==State.BlinkIn) {
+		if(state==State.BlinkOut || state==State.BlinkIn || state==State.FadeOut) {
 			fadeTime += Time.deltaTime;
 			
 			if(fadeTime>fadeTimeOut) {
 				fadeTime = fadeTimeOut;
 				
-				// FadeOut is not advanced by this block, so a faded heart stays at the end of its
-				// fade until another state is set.
 				if(state==State.BlinkOut || state==State.FadeOut) {
 					SetState(State.Hidden);
 				}
@@ -126,8 +124,7 @@ public class Heart : MonoBehaviour {
 				break;
 				
 			case State.FadeOut:
-				// Sinerp runs 0 to 1 here, so the heart becomes more opaque as the fade proceeds.
-				alpha = Mathfx.Sinerp(0.0f, 1.0f, fadeTime/fadeTimeOut);
+				alpha = Mathfx.Sinerp(1.0f, 0.0f, fadeTime/fadeTimeOut);
 				break;
 				
 			case State.BlinkOut:
