@@ -92,6 +92,11 @@ public class JobTests
 			Assert.Equal(obstacle.group == group ? 0.2f : 1f, Alpha(obstacle.name), 3);
 		}
 
+		// Straight on to the next segment: the first group comes back.
+		Aim(wheel, (group + 1) % 3);
+		Wait(0.25f);
+		Assert.All(All<Obstacle>(), obstacle => Assert.Equal(obstacle.group != (group + 1) % 3, obstacle.IsEnabled));
+
 		Input.SetAxis("WheelHorizontal", 0f);
 		Input.SetAxis("WheelVertical", 0f);
 		Wait(0.25f);

@@ -313,6 +313,8 @@ public class Game : MonoBehaviour {
 	
 	        // Check for settings changes
 	        if(colorWheel.HasHit) {
+	        	if(disabledGroup>=0 && disabledGroup!=colorWheel.HitSegment)
+	        		level.EnableObstacles(disabledGroup, true);
 	        	level.EnableObstacles(colorWheel.HitSegment, false);
 	        	disabledGroup = colorWheel.HitSegment;
 	        }
