@@ -239,7 +239,7 @@ public class JobTests
 		Load("PlayerControls");
 		Rigidbody2D body = Find<Rigidbody2D>("Body");
 		body.velocity = new Vector2(0f, 3f);
-		foreach ((bool left, bool right, float x) in new[] { (true, false, 10f), (false, true, -10f), (false, false, 0f), (true, true, 10f) })
+		foreach ((bool left, bool right, float x) in new[] { (true, false, -10f), (false, true, 10f), (false, false, 0f), (true, true, -10f) })
 		{
 			Input.SetKey(KeyCode.LeftArrow, left);
 			Input.SetKey(KeyCode.RightArrow, right);

@@ -11,10 +11,10 @@ public partial class PlayerControls : global::UnityEngine.MonoBehaviour {
         global::UnityEngine.Vector2 rightVelocity;
         int stopSpeed;
         global::UnityEngine.Vector2 stopVelocity;
-        // moveLeft is checked first, so it wins when both keys are held. It sets x to +speed and
-        // moveRight sets x to -speed, so with speed 10 x becomes 10 or -10.
+        // moveLeft is checked first, so it wins when both keys are held. It sets x to -speed and
+        // moveRight sets x to +speed, so with speed 10 x becomes -10 or 10.
         if (global::UnityEngine.Input.GetKey(moveLeft)) {
-            leftSpeed = speed;
+            leftSpeed = speed * -1;
             // Vector2 is a struct, so this is a copy; editing x alone does nothing until the copy
             // is assigned back, which keeps the current y.
             leftVelocity = rigidbody2D.velocity;
@@ -23,7 +23,7 @@ public partial class PlayerControls : global::UnityEngine.MonoBehaviour {
             global::UnityEngine.Vector2 assignedVelocity;
             rigidbody2D.velocity = assignedVelocity = leftVelocity;
         } else if (global::UnityEngine.Input.GetKey(moveRight)) {
-            rightSpeed = speed * -1;
+            rightSpeed = speed;
             rightVelocity = rigidbody2D.velocity;
             float assignedX;
             rightVelocity.x = assignedX = rightSpeed;
