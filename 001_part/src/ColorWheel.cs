@@ -127,7 +127,7 @@ public class ColorWheel : MonoBehaviour {
 		float x = 0, y = 0; 
 		
         // Check for manual input
-		if(state==State.Normal) {
+		if(state!=State.Hit) {
 		    x = Input.GetAxis("WheelHorizontal");
 		    y = Input.GetAxis("WheelVertical");
 		
@@ -141,9 +141,9 @@ public class ColorWheel : MonoBehaviour {
 			
 			animationTime += Time.deltaTime;
 			
-			// True on exactly one frame, when the merge crosses 0.5 s, so dividers grows by one
-			// per merge.
-			bool changed = (lastAnimationTime<0.5f) && (animationTime>=0.5f);
+			// True on exactly one frame, when the merge crosses half its time, so dividers grows
+			// by one per merge.
+			bool changed = (lastAnimationTime<0.5f*animationTimeOut) && (animationTime>=0.5f*animationTimeOut);
 			
 			float progress = animationTime/animationTimeOut;
 
@@ -192,7 +192,7 @@ public class ColorWheel : MonoBehaviour {
 			
 			// scale is a blend weight here: 1 shows the old tolerance, 0 the new one, so the last
 			// quarter settles on newTolerance.
-			scale = Mathf.Lerp(tolerance, newTolerance, scale);
+			scale = Mathf.Lerp(newTolerance, tolerance, scale);
 						
 			if(progress >= 1.0f) {
 				tolerance = newTolerance;
