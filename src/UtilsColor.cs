@@ -28,20 +28,20 @@ public static class UtilsColor
         V = dominantcolor;
         if (V != 0f)
         {
-            float num;
+            float min;
             if (colorone > colortwo)
             {
-                num = colortwo;
+                min = colortwo;
             }
             else
             {
-                num = colorone;
+                min = colorone;
             }
-            float num2 = V - num;
-            if (num2 != 0f)
+            float delta = V - min;
+            if (delta != 0f)
             {
-                S = num2 / V;
-                H = offset + (colorone - colortwo) / num2;
+                S = delta / V;
+                H = offset + (colorone - colortwo) / delta;
             }
             else
             {
@@ -67,86 +67,85 @@ public static class UtilsColor
 
     public static Color HSVToRGB(float H, float S, float V)
     {
-        Color white = Color.white;
+        Color color = Color.white;
         // Grey comes first, so with S 0 the hue is ignored and all channels equal V.
         if (S == 0f)
         {
-            white.r = V;
-            white.g = V;
-            white.b = V;
+            color.r = V;
+            color.g = V;
+            color.b = V;
         }
         else if (V == 0f)
         {
-            white.r = 0f;
-            white.g = 0f;
-            white.b = 0f;
+            color.r = 0f;
+            color.g = 0f;
+            color.b = 0f;
         }
         else
         {
-            white.r = 0f;
-            white.g = 0f;
-            white.b = 0f;
-            float num = H * 6f;
-            int num2 = (int)Mathf.Floor(num);
-            float num3 = num - (float)num2;
-            float num4 = V * (1f - S);
-            float num5 = V * (1f - S * num3);
-            float num6 = V * (1f - S * (1f - num3));
-            int num7 = num2;
+            color.r = 0f;
+            color.g = 0f;
+            color.b = 0f;
+            float h = H * 6f;
+            int sector = (int)Mathf.Floor(h);
+            float f = h - sector;
+            float p = V * (1f - S);
+            float q = V * (1f - S * f);
+            float t = V * (1f - S * (1f - f));
             // The sector is shifted by one so H from -1/6 up to just under 8/6 maps to a case.
             // Cases 0, 6 and 7 repeat the neighbouring sectors to wrap the hue. Outside that range
             // the colour stays black.
-            switch (num7 + 1)
+            switch (sector + 1)
             {
                 case 0:
-                    white.r = V;
-                    white.g = num4;
-                    white.b = num5;
+                    color.r = V;
+                    color.g = p;
+                    color.b = q;
                     break;
                 case 1:
-                    white.r = V;
-                    white.g = num6;
-                    white.b = num4;
+                    color.r = V;
+                    color.g = t;
+                    color.b = p;
                     break;
-                // For example, H=0.5, S=1, V=1 gives num=3 and f=0, so case 4 yields r=0, g=1,
+                // For example, H=0.5, S=1, V=1 gives h=3 and f=0, so case 4 yields r=0, g=1,
                 // b=1.
                 case 2:
-                    white.r = num5;
-                    white.g = V;
-                    white.b = num4;
+                    color.r = q;
+                    color.g = V;
+                    color.b = p;
                     break;
                 case 3:
-                    white.r = num4;
-                    white.g = V;
-                    white.b = num6;
+                    color.r = p;
+                    color.g = V;
+                    color.b = t;
                     break;
                 case 4:
-                    white.r = num4;
-                    white.g = num5;
-                    white.b = V;
+                    color.r = p;
+                    color.g = q;
+                    color.b = V;
                     break;
                 case 5:
-                    white.r = num6;
-                    white.g = num4;
-                    white.b = V;
+                    color.r = t;
+                    color.g = p;
+                    color.b = V;
                     break;
                 case 6:
-                    white.r = V;
-                    white.g = num4;
-                    white.b = num5;
+                    color.r = V;
+                    color.g = p;
+                    color.b = q;
                     break;
                 case 7:
-                    white.r = V;
-                    white.g = num6;
-                    white.b = num4;
+                    color.r = V;
+                    color.g = t;
+                    color.b = p;
                     break;
             }
             // Keeps channels in 0..1 when S or V lies outside that range. Alpha stays 1 from
             // Color.white.
-            white.r = Mathf.Clamp(white.r, 0f, 1f);
-            white.g = Mathf.Clamp(white.g, 0f, 1f);
-            white.b = Mathf.Clamp(white.b, 0f, 1f);
+            color.r = Mathf.Clamp(color.r, 0f, 1f);
+            color.g = Mathf.Clamp(color.g, 0f, 1f);
+            color.b = Mathf.Clamp(color.b, 0f, 1f);
         }
-        return white;
+        return color;
     }
 }
