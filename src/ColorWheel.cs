@@ -334,7 +334,7 @@ public class ColorWheel : MonoBehaviour {
 		if(segment<0 || segment>=dividers)
 			return Color.white;
 		
-		return UtilsColor.HSVToRGB(((float)segment)/((float)dividers), 0.6f, 1.0f);
+		return UtilsColor.HSVToRGB((float)segment/dividers, 0.6f, 1.0f);
 	}
 	
 	/// <summary>
@@ -361,10 +361,10 @@ public class ColorWheel : MonoBehaviour {
 		float r0 = radius*0.65f;
 		// Full angular width of a drawn segment, twice the hit half-width, so what is drawn
 		// matches what is hit.
-		float rb = 2.0f*Mathf.PI/dividers*tolerance;
+		float segmentWidth = 2.0f*Mathf.PI/dividers*tolerance;
 		
 		if(state==State.Merging || state==State.Trim) {
-			rb = 2.0f*Mathf.PI/dividers*scale;
+			segmentWidth = 2.0f*Mathf.PI/dividers*scale;
 		}
 			
 		for(int i=0; i<dividers; i++) {
@@ -374,7 +374,7 @@ public class ColorWheel : MonoBehaviour {
 			Color segmentColor = GetSegmentColor(i);
 			
 			// Angle : DrawArc
-			DrawArc(r0, radius, segmentAngle - rb*0.5f, segmentAngle + rb*0.5f, segmentColor, 10);
+			DrawArc(r0, radius, segmentAngle - segmentWidth*0.5f, segmentAngle + segmentWidth*0.5f, segmentColor, 10);
 		}
 		
 		// Draw arrow
@@ -444,7 +444,7 @@ public class ColorWheel : MonoBehaviour {
 		float ly = 0.0f;
 		
 		for(int i=1; i<=lines; i++) {
-			float angle = i * Mathf.PI * 2f / (float)lines;
+			float angle = i * Mathf.PI * 2f / lines;
 			
 			float x = Mathf.Cos(angle);
 			float y = Mathf.Sin(angle);
@@ -473,7 +473,7 @@ public class ColorWheel : MonoBehaviour {
 			
             // Gizmo span in degrees; matches hitMagnitude only in Normal, not during merge or
             // trim.
-            float targetSpan = 0.5f*tolerance*360.0f/(float)dividers;
+            float targetSpan = 0.5f*tolerance*360.0f/dividers;
 
             // Unity's Vector2.Angle only returns positive values so split the span in two parts
            	Quaternion q = Quaternion.AngleAxis(targetSpan, Vector3.forward);
