@@ -112,7 +112,7 @@ public class Heart : MonoBehaviour {
 		}
 
 		// Null means no state matched; the image colour is then left unchanged.
-		float? alpha = default(float?);
+		float? alpha = null;
 		
 		switch(state) {
 			case State.Normal:
@@ -142,7 +142,7 @@ public class Heart : MonoBehaviour {
 		
 		// BlinkIn plays the blink-out curve reversed, ending fully visible.
 		if(alpha!=null && state==State.BlinkIn)
-			alpha = (1.0f - alpha);
+			alpha = 1.0f - alpha;
 
 		// If we have a image, try to set transparency based on state
 		UnityEngine.UI.Image image = GetComponent<UnityEngine.UI.Image>();

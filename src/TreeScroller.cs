@@ -37,7 +37,7 @@ public class TreeScroller : MonoBehaviour
 			{
 				// Re-spaces the objects evenly from the lowest one, so the starting gaps need not
 				// be exact.
-				obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, yMin + (objectHeight * i), obj.transform.localPosition.z);;
+				obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, yMin + (objectHeight * i), obj.transform.localPosition.z);
 				++i;
 
 			}
@@ -64,8 +64,7 @@ public class TreeScroller : MonoBehaviour
 		float deltaY = scrollSpeed * Time.deltaTime * Game.speedMultiplier;
 		foreach (var obj in sortedObjects)
 		{
-			Vector3 pos;
-			pos = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, obj.transform.localPosition.z);
+			Vector3 pos = obj.transform.localPosition;
 			
 			// An object that has passed the top slot drops by one full span, back below the
 			// others, before this frame's move. Objects move upward.
